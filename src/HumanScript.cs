@@ -1,0 +1,120 @@
+using UnityEngine;
+
+public partial class HumanScript : Vehicle
+{
+    public HumanScript()
+    {
+    }
+    public override void Start()
+    {
+        // futrePos is replaced by its own clone, so the debug marker belongs to this human.
+        UltimentForce = new Vector3(0, 0, 0);
+        TurnOn = true;
+        // A human cannot be eaten until its first steering pass has run and set ready.
+        ready = false;
+        futrePos = Instantiate(futrePos);
+        base.Start();
+    }
+    public override void CalcSteeringForces()
+    {
+        this.UltimentForce = Vector3.zero;
+        this.Closest = Vector3.zero;
+        Target = null;
+        for (int i = 0; i < zambieChaser.Length; i++)
+        {
+            if (zambieChaser[i] != null)
+            {
+                Vector3 temp = vehiclePosition - zambieChaser[i].transform.position;
+                // A zero Closest means nothing is chosen yet; the nearest zombie is kept.
+                if (Closest.magnitude > temp.magnitude || Closest == Vector3.zero)
+                {
+                    Closest = temp;
+                    Target = zambieChaser[i];
+                }
+                if (Target != null)
+                {
+                    ZombieScript zambieChaserTarget = (ZombieScript)zambieChaser[i].GetComponent("ZombieScript");
+                    CollisionsInfo humanColl = (CollisionsInfo)this.GetComponent("CollisionsInfo");
+                    CollisionsInfo zombieColl = (CollisionsInfo)Target.GetComponent("CollisionsInfo");
+                    // Flees inside 30 zombie radii; inside 10 it runs straight away, beyond that
+                    // it flees the predicted position.
+                    if (humanColl.Collide(zombieColl.radius * 30, zombieColl.X, zombieColl.Z))
+                    {
+                        if (humanColl.Collide(zombieColl.radius * 10, zombieColl.X, zombieColl.Z))
+                        {
+                            // Evade forces add up, so several nearby zombies can all push the
+                            // human.
+                            this.UltimentForce += Evade(zambieChaser[i].transform.position, Vector3.zero) * evadeWeight;
+                        }
+                        else
+                        {
+                            this.UltimentForce += Evade(zambieChaser[i].transform.position, zambieChaserTarget.velocity) * evadeWeight;
+                        }
+                        Wander = false;
+                    }
+                    else
+                    {
+                        // Assigns instead of adding, so wandering wipes any evade force from
+                        // earlier zombies in this loop.
+                        this.UltimentForce = Wander() * wanderWeight;
+                        Wander = true;
+                    }
+                }
+            }
+        }
+        // Chasing forces are clamped before avoidance, bounds and separation are added, and the
+        // total is clamped again below.
+        this.UltimentForce = Vector3.ClampMagnitude(UltimentForce, this.MaxForce);
+        this.UltimentForce += this.Avoidance() * avoidWeight;
+        if (Bounderies() == 1)
+        {
+            // Off the X edge only the X part of the pull to the origin is kept; off the Z edge
+            // only the Z part.
+            Vector3 bounds = Seek(new Vector3(0, 0, 0)) * boundWeight; 
+            bounds.z = 0;
+            this.UltimentForce += bounds;
+        }
+        else if (Bounderies() == 2)
+        {
+            Vector3 bounds = Seek(new Vector3(0, 0, 0)) * boundWeight;
+            bounds.x = 0;
+            this.UltimentForce += bounds;
+        }
+        if (top)
+        {
+            this.UltimentForce += this.Seperate(Manger.topHumans) * sepWeight;
+        }
+        else
+        {
+            this.UltimentForce += this.Seperate(Manger.bottomHumans) * sepWeight;
+        }
+        // Movement is kept on the floor plane.
+        this.UltimentForce.y = 0;
+        this.UltimentForce = Vector3.ClampMagnitude(UltimentForce, this.MaxForce);
+        ApplyForce(UltimentForce);
+        ready = true;
+    }
+    void OnRenderObject()
+    {
+        if (debugOn == true)
+        {
+            M2.SetPass(0);
+            GL.Begin(GL.LINES);
+            GL.Vertex(this.transform.position);
+            GL.Vertex(this.transform.position + transform.forward * 5);
+            GL.End();
+            M3.SetPass(0);
+            GL.Begin(GL.LINES);
+            GL.Vertex(this.transform.position);
+            GL.Vertex(this.transform.position + transform.right * 5);
+            GL.End();
+            // The marker shows where 100 steps at the current velocity would lead; when hidden it
+            // is parked far off at 1000,1000,1000.
+            futrePos.transform.position = vehiclePosition + (velocity + acceleration) * 100;
+        }
+        else
+        {
+            futrePos.transform.position = new Vector3(1000, 1000, 1000);
+        }
+    }
+}
