@@ -2,6 +2,11 @@ using UnityEngine;
 
 public partial class CameraMove : MonoBehaviour
 {
+    public float zoomPos;
+    public float scrollSpeed;
+    public float orthographicSizeMin;
+    public float orthographicSizeMax;
+    public GameObject target;
     public CameraMove()
     {
         zoomPos = 0.5f;

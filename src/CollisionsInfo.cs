@@ -2,6 +2,10 @@ using UnityEngine;
 
 public partial class CollisionsInfo : MonoBehaviour
 {
+    public float X;
+    public float Z;
+    public float distance;
+    public float radius;
     public CollisionsInfo()
     {
         

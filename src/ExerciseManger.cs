@@ -2,6 +2,19 @@ using UnityEngine;
 
 public partial class ExerciseManger : MonoBehaviour
 {
+    public bool debugOn;
+    public GameObject[] topHumans;
+    public GameObject[] bottomHumans;
+    public GameObject[] topZambies;
+    public GameObject[] bottomZambies;
+    public GameObject[] topAvoid;
+    public GameObject[] bottomAvoid;
+    public GameObject Obstical;
+    public GameObject Floor;
+    public GameObject topHuman;
+    public GameObject bottomHuman;
+    public GameObject topZambie;
+    public GameObject bottomZambie;
     public ExerciseManger()
     {
         

@@ -2,6 +2,10 @@ using UnityEngine;
 
 public partial class HumanScript : Vehicle
 {
+    public new bool Wander;
+    public bool ready;
+    public GameObject[] zambieChaser;
+    public float evadeWeight;
     public HumanScript()
     {
     }

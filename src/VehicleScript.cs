@@ -2,6 +2,41 @@ using UnityEngine;
 
 public abstract partial class Vehicle : MonoBehaviour
 {
+    public bool debugOn;
+    public bool TurnOn;
+    public Vector3 vehiclePosition;
+    public Vector3 velocity;
+    public Vector3 acceleration;
+    public Vector3 direction;
+    public float MaxSpeed;
+    public float mass;
+    public Vector3 DesiredPos;
+    public Vector3 circleCenter;
+    public float Cdistance;
+    public Vector3 displacement;
+    public float Cradius;
+    public float WanderAngle;
+    public float AngleChange;
+    public Vector3 WanderForce;
+    public GameObject cThreat;
+    public GameObject Threat;
+    public GameObject[] Objects;
+    public bool avoid;
+    public float MaxAvoidForce;
+    // Shared by HumanScript and ZombieScript.
+    public Vector3 UltimentForce;
+    public Vector3 Closest;
+    public GameObject Target;
+    public GameObject futrePos;
+    public bool top;
+    public ExerciseManger Manger;
+    public float MaxForce;
+    public float wanderWeight;
+    public float boundWeight;
+    public float sepWeight;
+    public float avoidWeight;
+    public Material M2;
+    public Material M3;
     protected Vehicle()
     {
 
@@ -196,4 +231,5 @@ public abstract partial class Vehicle : MonoBehaviour
         }
         return 0;
     }
+    public abstract void CalcSteeringForces();
 }

@@ -2,6 +2,10 @@ using UnityEngine;
 
 public partial class ZombieScript : Vehicle
 {
+    public new bool Wander;
+    public GameObject[] ZombieTarget;
+    public float persuitWeight;
+    public Material M1;
     public ZombieScript()
     {
     }
