@@ -113,5 +113,5 @@ public static class Example
         Transform camera = Camera.main.transform;
         Console.WriteLine($"frame {frame}: top {Alive(manager.topHumans)} humans {Alive(manager.topZambies)} zombies, bottom {Alive(manager.bottomHumans)} humans {Alive(manager.bottomZambies)} zombies, {GL.lines} lines, camera at {camera.position} facing {camera.forward} size {Camera.main.orthographicSize:F2}");
     }
-    static int Alive(GameObject[] objects) => objects == null ? 0 : Array.FindAll(objects, o => o != null).Length;
+    static int Alive(GameObject[] objects) => Array.FindAll(objects, o => o != null).Length;
 }
