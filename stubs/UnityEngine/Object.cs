@@ -12,7 +12,7 @@ namespace UnityEngine
         // A destroyed object compares equal to null.
         public static bool operator ==(Object a, Object b) => Gone(a) || Gone(b) ? Gone(a) && Gone(b) : ReferenceEquals(a, b);
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public override bool Equals(object other) => other is Object o ? this == o : other == null && Gone(this);
+        public override bool Equals(object other) => ReferenceEquals(this, other);
         public override int GetHashCode() => base.GetHashCode();
 
         // The clone joins the running scene with a copy of each component, and starts before its first Update.
@@ -93,11 +93,12 @@ namespace UnityEngine
             get => forwardAxis;
             set
             {
-                if (value.normalized == Vector3.zero)
+                Vector3 facing = value.normalized;
+                if (facing == Vector3.zero)
                 {
                     return;
                 }
-                forwardAxis = value.normalized;
+                forwardAxis = facing;
                 Vector3 side = Vector3.Cross(Vector3.up, forwardAxis).normalized;
                 rightAxis = side == Vector3.zero ? rightAxis : side;
                 upAxis = Vector3.Cross(forwardAxis, rightAxis);

@@ -19,7 +19,14 @@ namespace UnityEngine
 
         public float magnitude => Mathf.Sqrt(x * x + y * y + z * z);
         // A vector shorter than 1e-5 normalizes to zero.
-        public Vector3 normalized => magnitude < 1e-5f ? zero : this / magnitude;
+        public Vector3 normalized
+        {
+            get
+            {
+                float length = magnitude;
+                return length < 1e-5f ? zero : this / length;
+            }
+        }
         public void Normalize() { this = normalized; }
 
         public static Vector3 ClampMagnitude(Vector3 vector, float maxLength)
