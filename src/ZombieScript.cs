@@ -25,8 +25,8 @@ public partial class ZombieScript : Vehicle
         this.UltimentForce = Vector3.zero;
         this.Closest = Vector3.zero;
         Target = null;
-        // Zombies keep the nearest human; each closer one found adds its own force, so several may
-        // add up.
+        // Zombies keep the nearest human; the chase force is set anew for each closer one found, so
+        // only the nearest counts.
         for (int i = 0; i < ZombieTarget.Length; i++)
         {
             if (ZombieTarget[i] != null)
@@ -46,11 +46,11 @@ public partial class ZombieScript : Vehicle
                     // predicted position.
                     if (zombieColl.Collide(humanColl.radius * 20, humanColl.X, humanColl.Z))
                     {
-                        UltimentForce += Seek(Target.transform.position) * persuitWeight;
+                        UltimentForce = Seek(Target.transform.position) * persuitWeight;
                     }
                     else
                     {
-                        UltimentForce += Persuit(Target.transform.position, huamnScript.velocity) * persuitWeight;
+                        UltimentForce = Persuit(Target.transform.position, huamnScript.velocity) * persuitWeight;
                     }
                 }
                 // Every living human is checked for a catch, not only the target.

@@ -112,13 +112,14 @@ public class JobTests
     [Fact]
     public void ZombieHuntsTheNearestHuman()
     {
-        GameObject farHuman = manager.topHumans[1];
-        Keep(zombie, human, farHuman);
+        // The far human comes first in the list.
+        GameObject nearHuman = manager.topHumans[1];
+        Keep(zombie, nearHuman, human);
         Put(zombie, 0, 0);
-        Put(human, 0, 10);
-        Put(farHuman, -30, 0);
+        Put(nearHuman, 0, 10);
+        Put(human, -30, 0);
         Frames(20);
-        Assert.Same(human, Script<ZombieScript>(zombie).Target);
+        Assert.Same(nearHuman, Script<ZombieScript>(zombie).Target);
         Assert.True(zombie.transform.position.z > 2);
         Assert.True(System.Math.Abs(zombie.transform.position.x) < 0.5f);
     }
