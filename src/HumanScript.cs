@@ -39,7 +39,7 @@ public partial class HumanScript : Vehicle
                 {
                     ZombieScript zambieChaserTarget = (ZombieScript)zambieChaser[i].GetComponent("ZombieScript");
                     CollisionsInfo humanColl = (CollisionsInfo)this.GetComponent("CollisionsInfo");
-                    CollisionsInfo zombieColl = (CollisionsInfo)Target.GetComponent("CollisionsInfo");
+                    CollisionsInfo zombieColl = (CollisionsInfo)zambieChaser[i].GetComponent("CollisionsInfo");
                     // Flees inside 30 zombie radii; inside 10 it runs straight away, beyond that
                     // it flees the predicted position.
                     if (humanColl.Collide(zombieColl.radius * 30, zombieColl.X, zombieColl.Z))
@@ -56,10 +56,10 @@ public partial class HumanScript : Vehicle
                         }
                         Wander = false;
                     }
-                    else
+                    else if (Target == zambieChaser[i])
                     {
-                        // Assigns instead of adding, so wandering wipes any evade force from
-                        // earlier zombies in this loop.
+                        // Wanders only while even the nearest zombie so far is out of range, so no
+                        // evade force has been added yet.
                         this.UltimentForce = Wander() * wanderWeight;
                         Wander = true;
                     }

@@ -101,11 +101,14 @@ public class JobTests
     [Fact]
     public void HumanFleesANearZombie()
     {
-        Keep(zombie, human);
+        GameObject farZombie = manager.topZambies[1];
+        Keep(zombie, farZombie, human);
         Put(zombie, 0, 0);
+        Put(farZombie, 40, 8);
         Put(human, 0, 8);
         Frames(20);
         Assert.True(human.transform.position.z > 9);
+        Assert.True(System.Math.Abs(human.transform.position.x) < 0.5f);
         Assert.False(Script<HumanScript>(human).Wander);
     }
 
