@@ -143,8 +143,6 @@ public partial class ZombieScript : Vehicle
         if (zombieColl.Collide(humanCollsion.radius, humanCollsion.X, humanCollsion.Z) && Vector3.Dot(extras, temp) > 0 && humanScript.ready == true)
         {
             GameObject newZombie = Zombies[0]; 
-            // Moves zombie 0 itself, since the clone copies its position.
-            newZombie.transform.position = HumanMeat.transform.position;
             Destroy(humanScript.futrePos);
             Destroy(HumanMeat);
             bool t1 = false;
@@ -155,6 +153,8 @@ public partial class ZombieScript : Vehicle
                 if (Zombies[i] == null)
                 {
                     Zombies[i] = Instantiate(newZombie);
+                    // Only the clone is placed at the human's spot.
+                    Zombies[i].transform.position = HumanMeat.transform.position;
                     t1 = true;
                 }
                 else

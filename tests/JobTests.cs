@@ -140,6 +140,7 @@ public class JobTests
         GameObject newZombie = manager.topZambies[2];
         Assert.True(newZombie != null);
         Assert.Equal(new Vector3(0, -1, 1), newZombie.transform.position);
+        Assert.Equal(new Vector3(0, -1, 0.1f), zombie.transform.position);
         Assert.Same(newZombie, Script<HumanScript>(otherHuman).zambieChaser[2]);
     }
 
