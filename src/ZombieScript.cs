@@ -145,6 +145,8 @@ public partial class ZombieScript : Vehicle
             GameObject newZombie = Zombies[0]; 
             Destroy(humanScript.futrePos);
             Destroy(HumanMeat);
+            // Destroy waits for the frame's end, so another zombie must not eat this human too.
+            humanScript.ready = false;
             bool t1 = false;
             int i = 0;
             // When no slot is free, the human is still destroyed and no zombie is added.
