@@ -204,11 +204,11 @@ public abstract partial class Vehicle : MonoBehaviour
         Vector3 extras = this.transform.TransformDirection(Vector3.forward);
         foreach (GameObject Sep in Freinds)
         {
-            if (Sep != null)
+            if (Sep != null && Sep != this.gameObject)
             {
                 CollisionsInfo SepColl = (CollisionsInfo)Sep.GetComponent("CollisionsInfo");
-                // Neighbours within twice their radius push this vehicle away; the list includes
-                // this vehicle itself.
+                // Neighbours within twice their radius push this vehicle away; the vehicle itself,
+                // also in the list, is skipped.
                 if (objCollisions.Collide(SepColl.radius * 2, SepColl.X, SepColl.Z))
                 {
                     SepTargoSum += Evade(Sep.transform.position, Vector3.zero);

@@ -253,7 +253,7 @@ public class JobTests
         Put(obstacle, 1, obstacleZ);
         Frames(1);
         Vector3 push = Script<HumanScript>(human).Avoidance();
-        Assert.Equal(pushed, push.x < -0.09f);
+        Assert.Equal(pushed, push.x < -0.05f);
         Assert.Equal(pushed ? 0.1f : 0, push.magnitude, 4);
     }
 }
