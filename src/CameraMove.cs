@@ -1,16 +1,12 @@
 using UnityEngine;
 
-public partial class CameraMove : MonoBehaviour
+public class CameraMove : MonoBehaviour
 {
-    public float zoomPos;
+    public float zoomPos = 0.5f;
     public float scrollSpeed;
     public float orthographicSizeMin;
     public float orthographicSizeMax;
     public GameObject target;
-    public CameraMove()
-    {
-        zoomPos = 0.5f;
-    }
     // Start is called before the first frame update
     void Start()
     {

@@ -1,15 +1,11 @@
 using UnityEngine;
 
-public partial class CollisionsInfo : MonoBehaviour
+public class CollisionsInfo : MonoBehaviour
 {
     public float X;
     public float Z;
     public float distance;
     public float radius;
-    public CollisionsInfo()
-    {
-        
-    }
     // Start is called before the first frame update
     void Start()
     {

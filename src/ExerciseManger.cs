@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public partial class ExerciseManger : MonoBehaviour
+public class ExerciseManger : MonoBehaviour
 {
     public bool debugOn;
     public GameObject[] topHumans;
@@ -15,10 +15,6 @@ public partial class ExerciseManger : MonoBehaviour
     public GameObject bottomHuman;
     public GameObject topZambie;
     public GameObject bottomZambie;
-    public ExerciseManger()
-    {
-        
-    }
     // Start is called before the first frame update
     void Start()
     {

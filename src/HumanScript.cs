@@ -1,14 +1,11 @@
 using UnityEngine;
 
-public partial class HumanScript : Vehicle
+public class HumanScript : Vehicle
 {
     public new bool Wander;
     public bool ready;
     public GameObject[] zambieChaser;
     public float evadeWeight;
-    public HumanScript()
-    {
-    }
     public override void Start()
     {
         // futrePos is replaced by its own clone, so the debug marker belongs to this human.

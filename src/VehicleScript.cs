@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public abstract partial class Vehicle : MonoBehaviour
+public abstract class Vehicle : MonoBehaviour
 {
     public bool debugOn;
     public bool TurnOn;
@@ -37,10 +37,6 @@ public abstract partial class Vehicle : MonoBehaviour
     public float avoidWeight;
     public Material M2;
     public Material M3;
-    protected Vehicle()
-    {
-
-    }
     public virtual void Start()
     {
         debugOn = false;

@@ -1,14 +1,11 @@
 using UnityEngine;
 
-public partial class ZombieScript : Vehicle
+public class ZombieScript : Vehicle
 {
     public new bool Wander;
     public GameObject[] ZombieTarget;
     public float persuitWeight;
     public Material M1;
-    public ZombieScript()
-    {
-    }
     public override void Start()
     {
         UltimentForce = new Vector3(0, 0, 0);        
