@@ -24,7 +24,7 @@ public class CollisionsInfo : MonoBehaviour
         float xd = this.X - x;
         float zd = this.Z - z;
         // Distance is measured on the XZ plane only; height is ignored.
-        distance = (float)Mathf.Sqrt((xd * xd) + (zd * zd));
+        distance = Mathf.Sqrt((xd * xd) + (zd * zd));
         // Circles overlap when the centre distance is under the sum of both radii, e.g. radii 1
         // and 2 touch below 3.
         if (distance < rad + radius)

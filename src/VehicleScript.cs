@@ -131,17 +131,15 @@ public abstract class Vehicle : MonoBehaviour
     }
     public Vector3 Avoidance()
     {
-        // Only the vehicle's own overlap is tested below; the look-ahead points just set the push
+        // Only the vehicle's own overlap is tested below; the look-ahead point just sets the push
         // direction.
         Vector3 Ahead = vehiclePosition + (velocity + acceleration) * 25;
-        Vector3 Ahead2 = vehiclePosition + (velocity + acceleration) * 50;
         CollisionsInfo vehicleCollision = (CollisionsInfo)this.GetComponent("CollisionsInfo");
         cThreat = null;
         Threat = null;
         Vector3 directionToThreat = Vector3.zero;
         Vector3 temp = Vector3.zero;
         Vector3 extras = this.transform.TransformDirection(Vector3.forward);
-        Vector3 dir = this.transform.TransformDirection(Vector3.forward);
         for (int i = 0; i < Objects.Length; i++)
         {
             if (Objects[i] != null)
@@ -197,7 +195,6 @@ public abstract class Vehicle : MonoBehaviour
     {
         CollisionsInfo objCollisions = (CollisionsInfo)this.GetComponent("CollisionsInfo");
         Vector3 SepTargoSum = Vector3.zero;
-        Vector3 extras = this.transform.TransformDirection(Vector3.forward);
         foreach (GameObject Sep in Freinds)
         {
             if (Sep != null && Sep != this.gameObject)
