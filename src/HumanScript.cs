@@ -9,7 +9,7 @@ public class HumanScript : Vehicle
     public override void Start()
     {
         // futrePos is replaced by its own clone, so the debug marker belongs to this human.
-        UltimentForce = new Vector3(0, 0, 0);
+        UltimentForce = Vector3.zero;
         TurnOn = true;
         // A human cannot be eaten until its first steering pass has run and set ready.
         ready = false;
@@ -71,13 +71,13 @@ public class HumanScript : Vehicle
         {
             // Off the X edge only the X part of the pull to the origin is kept; off the Z edge
             // only the Z part.
-            Vector3 bounds = Seek(new Vector3(0, 0, 0)) * boundWeight; 
+            Vector3 bounds = Seek(Vector3.zero) * boundWeight; 
             bounds.z = 0;
             this.UltimentForce += bounds;
         }
         else if (Bounderies() == 2)
         {
-            Vector3 bounds = Seek(new Vector3(0, 0, 0)) * boundWeight;
+            Vector3 bounds = Seek(Vector3.zero) * boundWeight;
             bounds.x = 0;
             this.UltimentForce += bounds;
         }

@@ -112,7 +112,7 @@ public abstract class Vehicle : MonoBehaviour
         circleCenter.Normalize();
         circleCenter *= Cdistance;
         // Calculate displacment
-        displacement = new Vector3(0, -1);
+        displacement = Vector3.down;
         displacement *= Cradius;
         //Calculate the next Displacement
         WanderAngle += Random.Range(-1f, 2f) * AngleChange - AngleChange * 0.5f;

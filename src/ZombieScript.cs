@@ -8,13 +8,12 @@ public class ZombieScript : Vehicle
     public Material M1;
     public override void Start()
     {
-        UltimentForce = new Vector3(0, 0, 0);        
+        UltimentForce = Vector3.zero;        
         TurnOn = true;
         // Each zombie clones its own marker; zombies made by eatHuman clone slot 0's already
         // cloned marker.
         futrePos = Instantiate(futrePos);
         Wander = false;
-        UltimentForce = new Vector3(0, 0, 0);
         base.Start();
     }
     public override void CalcSteeringForces()
@@ -61,13 +60,13 @@ public class ZombieScript : Vehicle
             Wander = true;
             if (Bounderies() == 1)
             {
-                Vector3 bounds = Seek(new Vector3(0, 0, 0)) * boundWeight;
+                Vector3 bounds = Seek(Vector3.zero) * boundWeight;
                 bounds.z = 0;
                 UltimentForce += bounds;
             }
             else if (Bounderies() == 2)
             {
-                Vector3 bounds = Seek(new Vector3(0, 0, 0)) * boundWeight;
+                Vector3 bounds = Seek(Vector3.zero) * boundWeight;
                 bounds.x = 0;
                 UltimentForce += bounds;
             }
