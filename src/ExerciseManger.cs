@@ -135,11 +135,11 @@ public class ExerciseManger : MonoBehaviour
         {
             bottomHuman.transform.position = new Vector3(Random.Range(Floor.transform.position.x - 14, Floor.transform.position.x + 14), -12.5f, Random.Range(Floor.transform.position.z - 14, Floor.transform.position.z +14));
             bottomHumans[i] = Instantiate(bottomHuman);
-            HumanScript HumanSriptTop = (HumanScript)bottomHumans[i].GetComponent("HumanScript");
-            HumanSriptTop.Objects = bottomAvoid;
-            HumanSriptTop.zambieChaser = bottomZambies;
-            HumanSriptTop.Manger = this;
-            HumanSriptTop.top = false;
+            HumanScript humanSript = (HumanScript)bottomHumans[i].GetComponent("HumanScript");
+            humanSript.Objects = bottomAvoid;
+            humanSript.zambieChaser = bottomZambies;
+            humanSript.Manger = this;
+            humanSript.top = false;
         }
         for (int i = 0; i < 2; i++)
         {

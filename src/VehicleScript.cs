@@ -139,7 +139,7 @@ public abstract class Vehicle : MonoBehaviour
         Threat = null;
         Vector3 directionToThreat = Vector3.zero;
         Vector3 temp = Vector3.zero;
-        Vector3 extras = this.transform.TransformDirection(Vector3.forward);
+        Vector3 forward = this.transform.TransformDirection(Vector3.forward);
         for (int i = 0; i < Objects.Length; i++)
         {
             if (Objects[i] != null)
@@ -162,7 +162,7 @@ public abstract class Vehicle : MonoBehaviour
                 {
                     // Counts only an overlapping obstacle that is in front (positive dot with
                     // forward).
-                    if (vehicleCollision.Collide(objCollisions.radius, objCollisions.X, objCollisions.Z) && Vector3.Dot(extras, directionToThreat) > 0)
+                    if (vehicleCollision.Collide(objCollisions.radius, objCollisions.X, objCollisions.Z) && Vector3.Dot(forward, directionToThreat) > 0)
                     {
                         directionToThreat = temp;
                         Threat = Objects[i];
@@ -193,7 +193,7 @@ public abstract class Vehicle : MonoBehaviour
     }
     public Vector3 Seperate(GameObject[] Freinds)
     {
-        CollisionsInfo objCollisions = (CollisionsInfo)this.GetComponent("CollisionsInfo");
+        CollisionsInfo vehicleCollision = (CollisionsInfo)this.GetComponent("CollisionsInfo");
         Vector3 SepTargoSum = Vector3.zero;
         foreach (GameObject Sep in Freinds)
         {
@@ -202,7 +202,7 @@ public abstract class Vehicle : MonoBehaviour
                 CollisionsInfo SepColl = (CollisionsInfo)Sep.GetComponent("CollisionsInfo");
                 // Neighbours within twice their radius push this vehicle away; the vehicle itself,
                 // also in the list, is skipped.
-                if (objCollisions.Collide(SepColl.radius * 2, SepColl.X, SepColl.Z))
+                if (vehicleCollision.Collide(SepColl.radius * 2, SepColl.X, SepColl.Z))
                 {
                     SepTargoSum += Evade(Sep.transform.position, Vector3.zero);
                 }

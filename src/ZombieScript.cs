@@ -121,7 +121,7 @@ public class ZombieScript : Vehicle
     /// </summary>
     public void eatHuman(GameObject HumanMeat)
     {
-        Vector3 extras = this.transform.TransformDirection(Vector3.forward);
+        Vector3 forward = this.transform.TransformDirection(Vector3.forward);
         GameObject[] Zombies;
         if (top)
         {
@@ -136,24 +136,24 @@ public class ZombieScript : Vehicle
         Vector3 temp = HumanMeat.transform.position - vehiclePosition;
         CollisionsInfo humanCollsion = (CollisionsInfo)HumanMeat.GetComponent("CollisionsInfo");
         // Needs overlap, the human in front, and the human having finished a steering pass.
-        if (zombieColl.Collide(humanCollsion.radius, humanCollsion.X, humanCollsion.Z) && Vector3.Dot(extras, temp) > 0 && humanScript.ready == true)
+        if (zombieColl.Collide(humanCollsion.radius, humanCollsion.X, humanCollsion.Z) && Vector3.Dot(forward, temp) > 0 && humanScript.ready == true)
         {
             GameObject newZombie = Zombies[0]; 
             Destroy(humanScript.futrePos);
             Destroy(HumanMeat);
             // Destroy waits for the frame's end, so another zombie must not eat this human too.
             humanScript.ready = false;
-            bool t1 = false;
+            bool placed = false;
             int i = 0;
             // When no slot is free, the human is still destroyed and no zombie is added.
-            while (!t1 && i < Zombies.Length)
+            while (!placed && i < Zombies.Length)
             {
                 if (Zombies[i] == null)
                 {
                     Zombies[i] = Instantiate(newZombie);
                     // Only the clone is placed at the human's spot.
                     Zombies[i].transform.position = HumanMeat.transform.position;
-                    t1 = true;
+                    placed = true;
                 }
                 else
                 {
